@@ -1,0 +1,9 @@
+namespace Employee
+{
+    class DVD_Region:Region
+    {
+        public virtual void Initialize()
+        {
+        }
+    }
+}

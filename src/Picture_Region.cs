@@ -1,0 +1,9 @@
+namespace Employee
+{
+    class Picture_Region:Region
+    {
+        public virtual void Initialize()
+        {
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Employee
+{
+    class Radio_Region:Region
+    {
+        public virtual void Initialize()
+        {
+        }
+    }
+}
