@@ -7,7 +7,7 @@ namespace COM
    /// The GUID must match the registered COM interface. Method order defines the vtable slots, so
    /// reordering or inserting members breaks existing callers.
    /// </summary>
-   [Guid("32248C99-5471-4377-803A-67023DF8B4C2"), InterfaceType(ComInterfaceType.InterfaceIsDual)]  
+   [ComImport, Guid("32248C99-5471-4377-803A-67023DF8B4C2"), InterfaceType(ComInterfaceType.InterfaceIsDual)]  
    interface IMediaControl
    {
 
