@@ -89,6 +89,7 @@ namespace Employee
         {
 
             vfd.FindTheHid(this.Handle);
+            region.textBox1 = textBox1;
             region.Initialize();
             getCountry_VfdStr();
             music_region.Initialize();
@@ -334,13 +335,13 @@ namespace Employee
                         region.VFDIcon.Add(region.VFDIcon.DVD);
                         break;
                     case (MediaStatusPropertyTag)MediaStatusPropertyTag.MAIN_CREATECDDVD:
-                        temp = CountryStr[(int)Employee.Region.Str.Phone_Call];
+                        temp = CountryStr[(int)Employee.Region.Str.Create_CD_DVD];
                         break;
                     case (MediaStatusPropertyTag)MediaStatusPropertyTag.MAIN_EJECT:
                         temp = CountryStr[(int)Employee.Region.Str.Eject];
                         break;
                     case (MediaStatusPropertyTag)MediaStatusPropertyTag.MAIN_PHONE_CALL:
-                        temp = CountryStr[(int)Employee.Region.Str.Unknown];
+                        temp = CountryStr[(int)Employee.Region.Str.Phone_Call];
                         break;
                     case MediaStatusPropertyTag.MAIN_RECORDINGTV:
                         break;

@@ -9,6 +9,7 @@ namespace Employee
     {
         public virtual void Initialize()  
         {
+            mediaState.TVRecording.Ended += new System.EventHandler(OnTVRecording_Ended);
         }
 
         private void OnTVRecording_Ended(object sender, System.EventArgs e)
