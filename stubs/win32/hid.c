@@ -39,10 +39,11 @@ static long id_after(const char *path, const char *tag)
 BOOL HidD_GetAttributes(HANDLE device, HIDD_ATTRIBUTES *attributes)
 {
     const char *path = stub_handle_path(device);
-    if (!path || attributes->Size != sizeof *attributes || id_after(path, "vid_") < 0 || id_after(path, "pid_") < 0)
+    long vendor = path ? id_after(path, "vid_") : -1, product = path ? id_after(path, "pid_") : -1;
+    if (vendor < 0 || product < 0 || attributes->Size != sizeof *attributes)
         return FALSE;
-    attributes->VendorID = id_after(path, "vid_");
-    attributes->ProductID = id_after(path, "pid_");
+    attributes->VendorID = vendor;
+    attributes->ProductID = product;
     attributes->VersionNumber = 0;
     return TRUE;
 }
