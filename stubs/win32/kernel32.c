@@ -1,6 +1,5 @@
 /* Stand-in for kernel32: INI files, and the files that stand for HID devices (see hid.c). */
 #include <ctype.h>
-#include <fcntl.h>
 #include <stdio.h>
 #include <stdlib.h>
 #include <string.h>
