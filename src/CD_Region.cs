@@ -44,7 +44,8 @@ namespace Employee
 
         private void OnCD_Pausing(object sender, EventArgs e)
         {
-            vfdIcon.Add(vfdIcon.DVD + vfdIcon.Mute);
+            vfdIcon.Sub(vfdIcon.Play);
+            vfdIcon.Add(vfdIcon.Pause);
         }
 
         private void OnCD_Playing(object sender, EventArgs e)
@@ -64,9 +65,8 @@ namespace Employee
 
         private void OnCD_Started(object sender, EventArgs e)
         {
-            // Same precondition as the music handler: correct only when Pause and Stop are already
-            // set in Value and Play is not.
-            vfdIcon.Value = vfdIcon.Value - vfdIcon.Pause - vfdIcon.Stop + vfdIcon.Play;
+            vfdIcon.Sub(vfdIcon.Pause + vfdIcon.Stop);
+            vfdIcon.Add(vfdIcon.Play);
         }
         
         private void OnCD_Stopping(object sender, EventArgs e)

@@ -24,14 +24,14 @@ namespace Employee
 
         private void OnMusicStarted(object sender, EventArgs e)
         {
-            // Plain arithmetic, not Sub/Add: the result means "Play on, Pause and Stop off" only
-            // if Pause and Stop are already in Value and Play is not.
-            vfdIcon.Value = vfdIcon.Value - vfdIcon.Pause - vfdIcon.Stop + vfdIcon.Play;
+            vfdIcon.Sub(vfdIcon.Pause + vfdIcon.Stop);
+            vfdIcon.Add(vfdIcon.Play);
         }
         
         private void OnMusicPausing(object sender, EventArgs e)
         {
-            vfdIcon.Add(vfdIcon.DVD + vfdIcon.Mute);
+            vfdIcon.Sub(vfdIcon.Play);
+            vfdIcon.Add(vfdIcon.Pause);
         }
 
         private void OnMusicRepeatSetChanged(object sender, EventArgs e)

@@ -99,11 +99,15 @@ namespace Employee.Tests
                 bench.Apply("Music RepeatSet false", "CD Shuffle false");
                 Assert.Equal(Icon.Music, Icon.Value);
 
-                Icon.Value = Icon.Music | Icon.Pause | Icon.Stop;
-                bench.Apply("CD Started");
+                // A start turns Play on and Pause and Stop off, whichever were on; a pause swaps Play for Pause.
+                bench.Apply("Music Started");
                 Assert.Equal(Icon.Music | Icon.Play, Icon.Value);
                 bench.Apply("Music Pausing");
-                Assert.Equal(Icon.Music | Icon.Play | Icon.DVD | Icon.Mute, Icon.Value);
+                Assert.Equal(Icon.Music | Icon.Pause, Icon.Value);
+                bench.Apply("CD Started");
+                Assert.Equal(Icon.Music | Icon.Play, Icon.Value);
+                bench.Apply("CD Pausing");
+                Assert.Equal(Icon.Music | Icon.Pause, Icon.Value);
             }
         }
 
