@@ -251,9 +251,10 @@ namespace Employee
                 // Close and reopen the handle to the device. 
                 // The device's Add event will notify the application that the device is attached.
                 FileIOApiDeclarations.CloseHandle(_HIDHandle);
-                // Cleared after a failed write. Only FindTheHid sets it back, after reopening the
-                // device.
+                // Cleared after a failed write, and the closed handle dropped. Only FindTheHid sets
+                // them back, after reopening the device.
                 _MyDeviceDetected = false;
+                _HIDHandle = FileIOApiDeclarations.INVALID_HANDLE_VALUE;
             }
             return success;
 
@@ -313,6 +314,7 @@ namespace Employee
                 // The device's Add event will notify the application that the device is attached.
                 FileIOApiDeclarations.CloseHandle(_HIDHandle);
                 _MyDeviceDetected = false;
+                _HIDHandle = FileIOApiDeclarations.INVALID_HANDLE_VALUE;
             }
         }
 
@@ -370,6 +372,7 @@ namespace Employee
                 // The device's Add event will notify the application that the device is attached.
                 FileIOApiDeclarations.CloseHandle(_HIDHandle);
                 _MyDeviceDetected = false;
+                _HIDHandle = FileIOApiDeclarations.INVALID_HANDLE_VALUE;
             }
 
             // The pause runs after every call, failed or not, so back-to-back commands are at

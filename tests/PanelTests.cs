@@ -74,6 +74,9 @@ namespace Employee.Tests
                 File.Delete(bench.Device(Bench.Panel));
                 Assert.False(vfd.VfdOpenClock());
                 bench.ClearReports();
+                // The panel is back and opened again, under the closed handle's number as Windows reuses it.
+                Assert.True(FindPanel().VfdClearAll());
+                bench.ClearReports();
                 Assert.False(vfd.VfdOpenClock());
                 Assert.Empty(bench.Reports());
                 using (Control window = new Control())
