@@ -392,12 +392,12 @@ namespace Employee
                             graphManager = new COM.FilgraphManager();
                             mc = (COM.IMediaControl)graphManager;
                             mc.Put_AP_Name(ref apiname);
-                            // OldStrVFD is set before the send, so the catch path only resends the
-                            // text when creating or naming the COM object failed.
-                            region.OldStrVFD = region.StrVFD;
                             Thread.Sleep(5);//防止Exception發生，等候VFD準備
                             shwstr = region.StrVFD;
                             mc.Put_AP_ShowString(ref apiname, 1, 1, 1, region.VFDIcon.Value, ref shwstr);
+                            // Marked sent only once the server has it, so the catch path resends
+                            // the text whenever a COM call failed.
+                            region.OldStrVFD = shwstr;
 
                             // SetText marshals to the UI thread; the log is never touched directly
                             // from this thread.
@@ -408,10 +408,10 @@ namespace Employee
                             graphManager = new COM.FilgraphManager();
                             mc = (COM.IMediaControl)graphManager;
                             mc.Put_AP_Name(ref apiname);
-                            region.VFDIcon.Old_Value = region.VFDIcon.Value;
                             Thread.Sleep(5);//防止Exception發生，等候VFD準備
                             shwstr = region.StrVFD;
                             mc.Put_AP_ShowString(ref apiname, 1, 1, 1, region.VFDIcon.Value, ref shwstr);
+                            region.VFDIcon.Old_Value = region.VFDIcon.Value;
                             SetText(region.VFDIcon.Value.ToString() + Environment.NewLine);
                         }
                         else
@@ -489,7 +489,7 @@ namespace Employee
                 this.Invoke(meth, args);
                 return;
             }
-            textBox1.Text = textBox1.Text.Insert(0, text) + Environment.NewLine;
+            textBox1.Text = textBox1.Text.Insert(0, text);
         }
         /// <summary>
         /// Clears all transport icons, then sets one from the current section's session. Sections

@@ -174,7 +174,7 @@ namespace Employee
                             }
                         }
                         memberIndex = memberIndex + 1;
-                    } while (!((_MyDeviceDetected || (memberIndex == devicePathName.Length + 1))));
+                    } while (!((_MyDeviceDetected || (memberIndex == devicePathName.Length))));
                 }
 
                 if (_MyDeviceDetected == true)
@@ -496,15 +496,15 @@ namespace Employee
                 n = str.Length;
 
 
-                // Pads to exactly 20 if shorter, otherwise to the next multiple of 20. An exact
-                // multiple still gains 20 spaces: 40 characters become 60, and 25 become 40.
+                // Pads to exactly 20 if shorter, otherwise to the next multiple of 20: 25 characters
+                // become 40, and 40 stay 40.
                 if (str.Length <= 20)
                 {
                     for (; str.Length < 20; str += " ") ;
                 }
                 else
                 {
-                    k = (20 - (str.Length % 20));
+                    k = (20 - (str.Length % 20)) % 20;
                     for (j = 0; j < k; j++)
                     {
                         str += " ";
