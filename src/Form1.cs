@@ -300,47 +300,47 @@ namespace Employee
             // blanked.
             switch (region.MediaState.MediaCenter.Navigation)
                 {
-                    case (MediaStatusPropertyTag)MediaStatusPropertyTag.MAIN_DVD:
+                    case MediaStatusPropertyTag.MAIN_DVD:
                         temp = CountryStr[(int)Employee.Region.Str.DVD];
                         region.VFDIcon.Add(region.VFDIcon.DVD);
                         break;
-                    case (MediaStatusPropertyTag)MediaStatusPropertyTag.MAIN_GUIDE:
+                    case MediaStatusPropertyTag.MAIN_GUIDE:
                         temp = CountryStr[(int)Employee.Region.Str.Guide];
                         break;
-                    case (MediaStatusPropertyTag)MediaStatusPropertyTag.MAIN_MEDIACENTER:
+                    case MediaStatusPropertyTag.MAIN_MEDIACENTER:
                         temp = CountryStr[(int)Employee.Region.Str.MCE];
                         break;
-                    case (MediaStatusPropertyTag)MediaStatusPropertyTag.MAIN_MUSIC:
+                    case MediaStatusPropertyTag.MAIN_MUSIC:
                         temp = CountryStr[(int)Employee.Region.Str.Music];
                         region.VFDIcon.Add(region.VFDIcon.Music);
                         break;
-                    case (MediaStatusPropertyTag)MediaStatusPropertyTag.MAIN_PICTURES:
+                    case MediaStatusPropertyTag.MAIN_PICTURES:
                         temp = CountryStr[(int)Employee.Region.Str.Picture];
                         region.VFDIcon.Add(region.VFDIcon.Pictrue);
                         break;
-                    case (MediaStatusPropertyTag)MediaStatusPropertyTag.MAIN_RADIO:
+                    case MediaStatusPropertyTag.MAIN_RADIO:
                         temp = CountryStr[(int)Employee.Region.Str.Radio];
                         region.VFDIcon.Add(region.VFDIcon.Radio);
                         break;
-                    case (MediaStatusPropertyTag)MediaStatusPropertyTag.MAIN_RECORDEDTV:
+                    case MediaStatusPropertyTag.MAIN_RECORDEDTV:
                         temp = CountryStr[(int)Employee.Region.Str.RecordedShow];
                         region.VFDIcon.Add(region.VFDIcon.TV);
                         break;
-                    case (MediaStatusPropertyTag)MediaStatusPropertyTag.MAIN_TVGUIDEFULLSCREEN:
+                    case MediaStatusPropertyTag.MAIN_TVGUIDEFULLSCREEN:
                         temp = CountryStr[(int)Employee.Region.Str.TV];
                         region.VFDIcon.Add(region.VFDIcon.TV);
                         break;
-                    case (MediaStatusPropertyTag)MediaStatusPropertyTag.MAIN_VIDEOS:
+                    case MediaStatusPropertyTag.MAIN_VIDEOS:
                         temp = CountryStr[(int)Employee.Region.Str.Videos];
                         region.VFDIcon.Add(region.VFDIcon.DVD);
                         break;
-                    case (MediaStatusPropertyTag)MediaStatusPropertyTag.MAIN_CREATECDDVD:
+                    case MediaStatusPropertyTag.MAIN_CREATECDDVD:
                         temp = CountryStr[(int)Employee.Region.Str.Create_CD_DVD];
                         break;
-                    case (MediaStatusPropertyTag)MediaStatusPropertyTag.MAIN_EJECT:
+                    case MediaStatusPropertyTag.MAIN_EJECT:
                         temp = CountryStr[(int)Employee.Region.Str.Eject];
                         break;
-                    case (MediaStatusPropertyTag)MediaStatusPropertyTag.MAIN_PHONE_CALL:
+                    case MediaStatusPropertyTag.MAIN_PHONE_CALL:
                         temp = CountryStr[(int)Employee.Region.Str.Phone_Call];
                         break;
                     case MediaStatusPropertyTag.MAIN_RECORDINGTV:
@@ -501,15 +501,15 @@ namespace Employee
             //===================DVD======================
             switch (region.MediaState.MediaCenter.Navigation)
             {
-                case (MediaStatusPropertyTag)MediaStatusPropertyTag.MAIN_DVD:
-                    SetIcon_Transport(((SessionState)region.MediaState.DVD).MediaControl);
+                case MediaStatusPropertyTag.MAIN_DVD:
+                    SetIcon_Transport(region.MediaState.DVD.MediaControl);
                     break;
-                case (MediaStatusPropertyTag)MediaStatusPropertyTag.MAIN_MUSIC:
+                case MediaStatusPropertyTag.MAIN_MUSIC:
                     // Music and CD are both checked. If both sessions are active, CD runs second
                     // and its icons win.
-                    if (((SessionState)region.MediaState.Music).Active)
+                    if (region.MediaState.Music.Active)
                     {
-                        SetIcon_Transport(((SessionState)region.MediaState.Music).MediaControl);//串流音樂是可以隨機的。
+                        SetIcon_Transport(region.MediaState.Music.MediaControl);//串流音樂是可以隨機的。
                         // Repeat and Shuffle are re-derived from state on every pass, not only on
                         // their change events.
                         if (region.MediaState.Music.RepeatSet)
@@ -526,9 +526,9 @@ namespace Employee
                         else
                             region.VFDIcon.Sub(region.VFDIcon.Shuffle);
                     }
-                    if (((SessionState)region.MediaState.CD).Active)
+                    if (region.MediaState.CD.Active)
                     {
-                        SetIcon_Transport(((SessionState)region.MediaState.CD).MediaControl);
+                        SetIcon_Transport(region.MediaState.CD.MediaControl);
                         if (region.MediaState.CD.RepeatSet)
                         {
                             region.VFDIcon.Add(region.VFDIcon.Repeat);
@@ -544,20 +544,20 @@ namespace Employee
                             region.VFDIcon.Sub(region.VFDIcon.Shuffle);
                     }
                     break;
-                case (MediaStatusPropertyTag)MediaStatusPropertyTag.MAIN_PICTURES:
-                    SetIcon_Transport(((SessionState)region.MediaState.Pictures).MediaControl);
+                case MediaStatusPropertyTag.MAIN_PICTURES:
+                    SetIcon_Transport(region.MediaState.Pictures.MediaControl);
                     break;
-                case (MediaStatusPropertyTag)MediaStatusPropertyTag.MAIN_RADIO:
-                    SetIcon_Transport(((SessionState)region.MediaState.Radio).MediaControl);
+                case MediaStatusPropertyTag.MAIN_RADIO:
+                    SetIcon_Transport(region.MediaState.Radio.MediaControl);
                     break;
-                case (MediaStatusPropertyTag)MediaStatusPropertyTag.MAIN_RECORDEDTV:
-                    SetIcon_Transport(((SessionState)region.MediaState.TVRecorded).MediaControl);
+                case MediaStatusPropertyTag.MAIN_RECORDEDTV:
+                    SetIcon_Transport(region.MediaState.TVRecorded.MediaControl);
                     break;
-                case (MediaStatusPropertyTag)MediaStatusPropertyTag.MAIN_TVGUIDEFULLSCREEN:
-                    SetIcon_Transport(((SessionState)region.MediaState.TV).MediaControl);
+                case MediaStatusPropertyTag.MAIN_TVGUIDEFULLSCREEN:
+                    SetIcon_Transport(region.MediaState.TV.MediaControl);
                     break;
-                case (MediaStatusPropertyTag)MediaStatusPropertyTag.MAIN_VIDEOS:
-                    SetIcon_Transport(((SessionState)region.MediaState.Video).MediaControl);
+                case MediaStatusPropertyTag.MAIN_VIDEOS:
+                    SetIcon_Transport(region.MediaState.Video.MediaControl);
                     break;
             }
         }
