@@ -195,7 +195,7 @@ namespace Employee
 
         private void getCountry_VfdStr()
         {
-            object obj = new object(); ;
+            object obj;
             string CountryID = "0";
             // A missing iCountry value leaves CountryID at "0", the fallback section.
             if ((obj = Registry.GetValue(@"HKEY_USERS\.DEFAULT\Control Panel\International", "iCountry", null)) != null)
@@ -242,9 +242,9 @@ namespace Employee
 
         private void OnMediaCenterStarted(object sender, EventArgs e)
         {
-            // Index 0 is the Str.MCE label. Each Started event starts another VFDTask thread,
-            // which runs until MediaState.Active is false.
-            region.StrVFD = CountryStr[0];
+            // Each Started event starts another VFDTask thread, which runs until
+            // MediaState.Active is false.
+            region.StrVFD = CountryStr[(int)Employee.Region.Str.MCE];
             textBox1.Text = textBox1.Text.Insert(0, "OnMediaCenterStarted" + Environment.NewLine);
 
             Thread thdUListener = new Thread(
