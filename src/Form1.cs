@@ -247,12 +247,12 @@ namespace Employee
             region.StrVFD = CountryStr[(int)Employee.Region.Str.MCE];
             textBox1.Text = textBox1.Text.Insert(0, "OnMediaCenterStarted" + Environment.NewLine);
 
-            Thread thdUListener = new Thread(
+            Thread thdVFDTask = new Thread(
                                               new ThreadStart(this.VFDTask));
             //以背景模式執行緒(防止阻塞Thread無法關閉問題)
-            thdUListener.IsBackground = true;
+            thdVFDTask.IsBackground = true;
             //執行這個執行緒(Thread)
-            thdUListener.Start();
+            thdVFDTask.Start();
         }
         //-----------------------局部事件處理-VFD TASK----------------------//
         private void OnMediaCenterStopping(object sender, EventArgs e)
